@@ -34,11 +34,13 @@ public class BMSConfigData
     public int WatchAdGetHpNums { get; private set; } = 20;
 
     /// <summary>
-    /// Drops the levels listed in HideLevelIds and redraws the main panel if it is open.
+    /// Drops the levels listed in HideLevelIds, hands VipGameIds to the VIP rotation and redraws the
+    /// main panel if it is open.
     /// </summary>
     public void BmsRsv()
     {
         ((GameLevelController)GameManager.Instance.GetController(ControllerType.GameLevel)).RemoveLevels(HideLevelIds);
+        ((GameLevelController)GameManager.Instance.GetController(ControllerType.GameLevel)).InitVipLevels(VipGameIds);
         UIBase ui = UIManager.GetInstance().GetUI(UIPanelMain.UIName);
         if (ui != null)
         {
@@ -49,8 +51,8 @@ public class BMSConfigData
     //加载配置开始
     public static IEnumerator LoadBMSConfig()
     {
-        // Only info is filled from the response; on a network or HTTP error it keeps its previous
-        // value, which may be null.
+        // A good answer fills info and replaces Config.BMSConfig; on a network or HTTP error both
+        // keep their previous values.
         using (UnityWebRequest www = UnityWebRequest.Get(Config.BMSConfigPath))
         {
             yield return www.SendWebRequest();
@@ -63,6 +65,9 @@ public class BMSConfigData
             {
                 string json = www.downloadHandler.text;
                 BMSConfigData.info = JsonMapper.ToObject<BmsInfo>(json);
+                BMSConfigData config = JsonMapper.ToObject<BMSConfigData>(json);
+                Config.InitBMSConfig(config);
+                config.BmsRsv();
             }
         }
     }

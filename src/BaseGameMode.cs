@@ -159,6 +159,10 @@ public class BaseGameMode : MonoBehaviour
                    uiShare.OpenShare();
                }
            });
+            UIManager.GetInstance().ShowUI("UIPanelLevelEnd", () =>
+            {
+                (UIManager.GetInstance().GetUI("UIPanelLevelEnd") as UIPanelLevelEnd).ShowEnd(isWin);
+            });
             // An empty callback is passed so the skip paths still complete; the flag is cleared
             // whether or not an ad shows.
             if (gameController.IsNeedFullAd)

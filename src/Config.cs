@@ -28,6 +28,10 @@ public static class Config
     /// Holds defaults until InitBMSConfig replaces the whole object.
     /// </summary>
     public static BMSConfigData BMSConfig = new BMSConfigData();
+    /// <summary>
+    /// Address of the remote config, asked for at start-up.
+    /// </summary>
+    public static string BMSConfigPath = new ADURLRequest(Application.productName, Application.version).ToURLString();
     public static float VibrationInterval = 0.8f;
     public static string BMSChannel = "Wonder";
 }

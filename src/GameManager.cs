@@ -43,6 +43,9 @@ public class GameManager : MonoBehaviour
         //初始化平台
         SDKFactory.Init();
 
+        //数据上报
+        GameDataSender.Init(GameDataSenderFactory.CreateData());
+
         //加载策划配置文件
         ResDataManager.Instance.OnLoadData();
 

@@ -49,6 +49,7 @@ public class UIPanelLevelEnd : UIBase
     {
         isLevelWin = isWin;
         objWin.SetActive(isWin);
+        objFail.SetActive(!isWin);
         if (!isWin)
         {
             canCount = true;

@@ -12,6 +12,8 @@ public class UIPanelMain : UIBase
     /// Set in Start, so it stays null until this panel's Start has run.
     /// </summary>
     private static UIPanelMain instance;
+    public const string resName = "UIPanelMain";
+    public const string UIName = "UIPanelMain";
     public static UIPanelMain Instance
     {
         get
@@ -186,15 +188,17 @@ public class UIPanelMain : UIBase
     }
 
     /// <summary>
-    /// Text that does not parse leaves index at 0, and 0 is passed to LoadScene as it is.
+    /// Only text that parses as a number loads a level; an empty or other field does nothing.
     /// </summary>
     public void GoToLevel()
     {
         if (field)
         {
             int index = 0;
-            int.TryParse(field.text, out index);
-            gameController.LoadScene(index);
+            if (int.TryParse(field.text, out index))
+            {
+                gameController.LoadScene(index);
+            }
         }
     }
     private bool ishow;

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Boots the game as the device would, then reads one command a line from standard input (see the
+/// README). Options: --screen WIDTHxHEIGHT, --config URL (the remote config address).
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        int width = 750, height = 1334;
+        string config = null;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--screen")
+            {
+                string[] size = args[i + 1].Split('x');
+                width = int.Parse(size[0]);
+                height = int.Parse(size[1]);
+            }
+            else if (args[i] == "--config")
+            {
+                config = args[i + 1];
+            }
+        }
+        GameHost.Boot(width, height, config);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() == "quit")
+            {
+                break;
+            }
+            try
+            {
+                Console.Write(GameHost.Execute(line));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+        }
+        EngineLoop.Quit();
+        return 0;
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 控制器接口. GameManager creates every controller, calls Init in list order and finds them by type.
+/// </summary>
+public interface IController
+{
+    ControllerType GetControllerType();
+
+    void Init();
+}

@@ -1,0 +1,6 @@
+//游戏语言
+public enum Language
+{
+    Chinese,
+    English,
+}

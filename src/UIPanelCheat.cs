@@ -1,0 +1,7 @@
+/// <summary>
+/// 调试界面, shown at start-up over the game.
+/// </summary>
+public class UIPanelCheat : UIBase
+{
+    public static string resName = "UIPanelCheat";
+}

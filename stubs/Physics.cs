@@ -1,0 +1,59 @@
+// Stand-in for Unity's Rigidbody, Collider, SphereCollider, BoxCollider, Collision and Camera.
+// No physics engine: the frame step only moves non-kinematic bodies by their velocities; the host
+// delivers contacts with SendMessage.
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+
+        // Adds the force straight to the velocity.
+        public void AddForce(Vector3 force)
+        {
+            velocity += force;
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+    }
+
+    public class SphereCollider : Collider
+    {
+    }
+
+    public class BoxCollider : Collider
+    {
+    }
+
+    public class Collision
+    {
+        public Collision(Collider other)
+        {
+            collider = other;
+            gameObject = other ? other.gameObject : null;
+        }
+
+        public Collision(GameObject other)
+        {
+            gameObject = other;
+            collider = other ? other.GetComponent<Collider>() : null;
+        }
+
+        public GameObject gameObject { get; }
+        public Collider collider { get; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+
+        // The first camera on a live, active object.
+        public static Camera main => FindObjectOfType<Camera>();
+    }
+}

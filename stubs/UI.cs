@@ -1,0 +1,93 @@
+// Stand-in for Unity's UI: Canvas, CanvasGroup, the UnityEngine.UI components the game touches
+// (Text, Image, RawImage, InputField, Button, CanvasScaler) and EventSystem. Nothing is rendered.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Canvas : Behaviour
+    {
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Image : Graphic
+    {
+        public float fillAmount { get; set; } = 1f;
+    }
+
+    public class RawImage : Graphic
+    {
+        public Texture texture { get; set; }
+    }
+
+    public class InputField : MonoBehaviour
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Button : MonoBehaviour
+    {
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        public class ButtonClickedEvent
+        {
+            readonly List<Action> listeners = new List<Action>();
+
+            public void AddListener(Action call)
+            {
+                listeners.Add(call);
+            }
+
+            public void RemoveAllListeners()
+            {
+                listeners.Clear();
+            }
+
+            public void Invoke()
+            {
+                foreach (Action call in listeners.ToArray())
+                {
+                    call();
+                }
+            }
+        }
+    }
+
+    public class CanvasScaler : MonoBehaviour
+    {
+        public Vector2 referenceResolution { get; set; } = new Vector2(750, 1334);
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : MonoBehaviour
+    {
+        static EventSystem current_;
+
+        public static EventSystem current => current_ ??= new EventSystem();
+
+        // Nothing is rendered, so the pointer is never over UI.
+        public bool IsPointerOverGameObject() => false;
+
+        public bool IsPointerOverGameObject(int pointerId) => false;
+    }
+}
