@@ -37,13 +37,6 @@ namespace UnityEngine.ResourceManagement.ResourceProviders
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus
-    {
-        None,
-        Succeeded,
-        Failed
-    }
-
     public class AsyncOperationHandle
     {
         Action<AsyncOperationHandle> completed;
@@ -54,7 +47,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         }
 
         public bool IsDone { get; private set; }
-        public AsyncOperationStatus Status { get; private set; }
         public float PercentComplete => IsDone ? 1f : 0f;
         public object Result => result;
 
@@ -64,11 +56,10 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             remove => completed -= value;
         }
 
-        internal void Finish(object value, bool ok)
+        internal void Finish(object value)
         {
             result = value;
             IsDone = true;
-            Status = ok ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed;
             Raise();
         }
 
@@ -188,7 +179,7 @@ namespace UnityEngine.AddressableAssets
             EngineLoop.AddPending(null, () =>
             {
                 T result = make();
-                handle.Finish(result, result != null);
+                handle.Finish(result);
             });
             return handle;
         }

@@ -23,16 +23,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
-        internal void Kill(bool messages)
+        internal void Kill()
         {
-            if (destroyed)
-            {
-                return;
-            }
-            if (messages && awoken)
-            {
-                EngineLoop.Message(this, "OnDestroy");
-            }
             destroyed = true;
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Debug, Application and LogType. Every log line is printed (unless the host
-// turns printLogs off) and raised through Application.logMessageReceived, which tests listen to.
+// Stand-in for Unity's Debug, Application and LogType. Every log line is printed and raised through
+// Application.logMessageReceived, which tests listen to.
 using System;
 using System.IO;
 
@@ -45,26 +45,19 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
-        // Host-facing: print log lines to the console (Log to standard output, the rest to
-        // standard error). The event is raised either way.
-        public static bool printLogs { get; set; } = true;
-
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static string productName => "drawline";
         public static string version => "1.0";
 
         internal static void Emit(string condition, string stackTrace, LogType type)
         {
-            if (printLogs)
+            if (type == LogType.Log)
             {
-                if (type == LogType.Log)
-                {
-                    Console.Out.WriteLine(condition);
-                }
-                else
-                {
-                    Console.Error.WriteLine(type + ": " + condition + (stackTrace.Length > 0 ? "\n" + stackTrace : ""));
-                }
+                Console.Out.WriteLine(condition);
+            }
+            else
+            {
+                Console.Error.WriteLine(type + ": " + condition + (stackTrace.Length > 0 ? "\n" + stackTrace : ""));
             }
             logMessageReceived?.Invoke(condition, stackTrace, type);
         }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace UnityEngine
 {
@@ -84,7 +83,7 @@ namespace UnityEngine
             {
                 if (!go.destroyed)
                 {
-                    go.DestroyTree(false);
+                    go.DestroyTree();
                 }
             }
             live.Clear();
@@ -123,11 +122,7 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 0 ? null : new[] { hasArg ? arg : null };
             try
             {
-                object result = m.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb)
-                {
-                    mb.StartCoroutine(routine);
-                }
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -305,9 +300,7 @@ namespace UnityEngine
 
         static bool Waiting(object waitFor)
         {
-            return waitFor is AsyncOperation op ? !op.isDone
-                : waitFor is Coroutine co ? !co.finished
-                : waitFor is AsyncOperationHandle handle && !handle.IsDone;
+            return waitFor is AsyncOperation op && !op.isDone;
         }
 
         // A coroutine resumes at most once a frame, never in the frame it last yielded; it stops
@@ -354,7 +347,7 @@ namespace UnityEngine
             {
                 if (!go.destroyed && go.transform.parent is null && !go.kept)
                 {
-                    go.DestroyTree(true);
+                    go.DestroyTree();
                 }
             }
             HashSet<GameObject> before = new HashSet<GameObject>(live, ReferenceEqualityComparer.Instance);

@@ -146,15 +146,15 @@ namespace UnityEngine
             }
         }
 
-        internal void DestroyTree(bool messages)
+        internal void DestroyTree()
         {
             foreach (Transform child in tr.children.ToArray())
             {
-                child.gameObject.DestroyTree(messages);
+                child.gameObject.DestroyTree();
             }
             foreach (Component c in components.ToArray())
             {
-                c.Kill(messages);
+                c.Kill();
             }
             destroyed = true;
             tr.parent?.children.Remove(tr);

@@ -1,10 +1,8 @@
 // Stand-in for Unity's UnityEngine.Object: names, Unity's "a destroyed object is null" semantics,
-// Destroy, DontDestroyOnLoad, Instantiate and FindObjectOfType.
+// Destroy, DontDestroyOnLoad, Instantiate and FindObjectsOfType.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,7 +41,7 @@ namespace UnityEngine
             }
             if (obj is GameObject go)
             {
-                go.DestroyTree(true);
+                go.DestroyTree();
             }
             else if (obj is Transform)
             {
@@ -51,7 +49,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                c.Kill(true);
+                c.Kill();
                 c.gameObject.components.Remove(c);
             }
             else
@@ -76,8 +74,6 @@ namespace UnityEngine
         }
 
         // Components (or objects) of type T on live objects that are active in hierarchy.
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineLoop.live.Where(go => go.activeInHierarchy)
@@ -87,108 +83,27 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
-        // A GameObject is copied with its children, components and their public (or
-        // [SerializeField]) fields; references into the copied tree are pointed at the copies.
+        // A view asset is built again from its view, in the scene; another object is copied with its
+        // component types.
         public static Object Instantiate(Object original)
         {
-            if (!Alive(original))
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+            GameObject source = original as GameObject;
             if (source == null)
             {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
+                Object clone = (Object)original.MemberwiseClone();
+                clone.name = original.name + "(Clone)";
+                return clone;
             }
-            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject root = CopyTree(source, null, map);
-            root.name = source.name + "(Clone)";
-            foreach (KeyValuePair<object, object> pair in map)
-            {
-                if (pair.Key is Component c && !(c is Transform))
-                {
-                    CopyFields(c, (Component)pair.Value, map);
-                }
-            }
-            EngineLoop.AwakeTree(root);
-            return (Object)map[original];
-        }
-
-        static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)
-        {
-            GameObject copy = new GameObject(source.name, true);
-            copy.SetActiveQuiet(source.activeSelf);
-            copy.transform.Attach(parent, false);
-            copy.transform.CopyValues(source.transform);
-            map[source] = copy;
-            map[source.transform] = copy.transform;
+            GameObject copy = !source.isLive && Views.Exists(source.name) ? Views.Build(source.name, null, true) : new GameObject(source.name);
+            copy.name = source.name + "(Clone)";
             foreach (Component c in source.components)
             {
-                if (!(c is Transform) && !c.destroyed)
+                if (copy.GetComponent(c.GetType()) == null)
                 {
-                    map[c] = copy.Add(c.GetType(), false);
+                    copy.AddComponent(c.GetType());
                 }
-            }
-            foreach (Transform child in source.transform.children)
-            {
-                CopyTree(child.gameObject, copy.transform, map);
             }
             return copy;
-        }
-
-        static void CopyFields(Component from, Component to, Dictionary<object, object> map)
-        {
-            const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
-            {
-                bool engine = t.Assembly == typeof(Object).Assembly;
-                foreach (FieldInfo f in t.GetFields(flags))
-                {
-                    Type ft = f.FieldType;
-                    bool copy = engine
-                        ? ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)
-                        : (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) || f.IsDefined(typeof(SerializeField));
-                    if (copy && !f.IsInitOnly)
-                    {
-                        f.SetValue(to, Remap(f.GetValue(from), map));
-                    }
-                }
-            }
-        }
-
-        static object Remap(object value, Dictionary<object, object> map)
-        {
-            if (value == null)
-            {
-                return null;
-            }
-            if (map.TryGetValue(value, out object mapped))
-            {
-                return mapped;
-            }
-            Type type = value.GetType();
-            if (value is Array array && typeof(Object).IsAssignableFrom(type.GetElementType()))
-            {
-                Array copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++)
-                {
-                    copy.SetValue(Remap(array.GetValue(i), map), i);
-                }
-                return copy;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
-                && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
-            {
-                IList copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in (IList)value)
-                {
-                    copy.Add(Remap(item, map));
-                }
-                return copy;
-            }
-            return value;
         }
     }
 }

@@ -52,8 +52,5 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-
-        // The first camera on a live, active object.
-        public static Camera main => FindObjectOfType<Camera>();
     }
 }

@@ -23,14 +23,6 @@ namespace SuperScrollView
         int itemCount;
         int firstIndex;
 
-        // Host-facing: the cells now shown, in row order.
-        public int ShownItemCount => shown.Count;
-
-        public LoopListViewItem2 GetShownItemByIndex(int index)
-        {
-            return index >= 0 && index < shown.Count ? shown[index] : null;
-        }
-
         public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex)
         {
             getItem = onGetItemByIndex;

@@ -98,13 +98,6 @@ namespace UnityEngine
             }
         }
 
-        internal virtual void CopyValues(Transform from)
-        {
-            local = from.local;
-            euler = from.euler;
-            localScale = from.localScale;
-        }
-
         static float Wrap(float angle)
         {
             angle %= 360f;
@@ -118,15 +111,5 @@ namespace UnityEngine
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
 
-        internal override void CopyValues(Transform from)
-        {
-            base.CopyValues(from);
-            if (from is RectTransform r)
-            {
-                anchoredPosition = r.anchoredPosition;
-                offsetMin = r.offsetMin;
-                offsetMax = r.offsetMax;
-            }
-        }
     }
 }

@@ -11,9 +11,6 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -30,7 +27,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public float fillAmount { get; set; } = 1f;
     }
 
     public class RawImage : Graphic
@@ -54,11 +50,6 @@ namespace UnityEngine.UI
             public void AddListener(Action call)
             {
                 listeners.Add(call);
-            }
-
-            public void RemoveAllListeners()
-            {
-                listeners.Clear();
             }
 
             public void Invoke()
