@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Boots the game as the device would, then reads one command a line from standard input (see the
-/// README). Options: --screen WIDTHxHEIGHT, --config URL (the remote config address).
+/// README). Options: --screen WIDTHxHEIGHT, --config URL (the remote config address), --vip (turns
+/// on GameManager.VipLevelEnable).
 /// </summary>
 public static class Program
 {
@@ -11,17 +12,21 @@ public static class Program
     {
         int width = 750, height = 1334;
         string config = null;
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--screen")
             {
-                string[] size = args[i + 1].Split('x');
+                string[] size = args[++i].Split('x');
                 width = int.Parse(size[0]);
                 height = int.Parse(size[1]);
             }
             else if (args[i] == "--config")
             {
-                config = args[i + 1];
+                config = args[++i];
+            }
+            else if (args[i] == "--vip")
+            {
+                GameManager.VipLevelEnable = true;
             }
         }
         GameHost.Boot(width, height, config);
