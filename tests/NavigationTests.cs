@@ -54,6 +54,7 @@ public class NavigationTests
         TestGame.Run("wait 0.1");
         Assert.True(main.objHelp.activeSelf);
         Assert.False(main.objHelpAd.activeSelf);
+        Assert.Equal("level1", main.rawImageHelp.texture.name);
         Assert.True(TestGame.Sent("ad_level_tips_1"));
         Assert.True(PlayerprefsDataService.GetData<PlayerData>("PlayerData0").GetGLData(1).isWatchHelp);
 
