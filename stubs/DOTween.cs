@@ -31,11 +31,6 @@ namespace DG.Tweening
             target.localScale = endValue;
             return new Tweener();
         }
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, Vector3.one * endValue, duration);
-        }
     }
 
     public static class TweenSettingsExtensions

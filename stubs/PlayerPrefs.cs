@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: string and int values kept in memory and in a JSON file in the
+// Stand-in for Unity's PlayerPrefs: string values kept in memory and in a JSON file in the
 // working folder, loaded on first access and written on Save() (and on EngineLoop.Quit()).
 using System.Collections.Generic;
 using System.IO;
@@ -52,10 +52,6 @@ namespace UnityEngine
                     {
                         loaded[p.Name] = p.Value.GetString();
                     }
-                    else if (p.Value.ValueKind == JsonValueKind.Number && p.Value.TryGetInt32(out int i))
-                    {
-                        loaded[p.Name] = i;
-                    }
                 }
             }
             catch (JsonException e)
@@ -77,24 +73,7 @@ namespace UnityEngine
             Values[key] = value ?? "";
         }
 
-        public static int GetInt(string key) => GetInt(key, 0);
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Values[key] = value;
-        }
-
         public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-        }
 
         public static void DeleteAll()
         {
