@@ -19,11 +19,6 @@ namespace UnityEngine
             Answer(methodName, args);
         }
 
-        public void Call(string methodName, params object[] args)
-        {
-            Answer(methodName, args);
-        }
-
         void Answer(string methodName, object[] args)
         {
             switch (methodName)

@@ -70,6 +70,5 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }

@@ -87,8 +87,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => Existing.FirstOrDefault(type.IsInstanceOfType);
 
-        public T[] GetComponents<T>() => Existing.OfType<T>().ToArray();
-
         // Self first, then the children depth first; only active objects count.
         public T GetComponentInChildren<T>()
         {

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
 
@@ -33,20 +32,12 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collision(Collider other)
-        {
-            collider = other;
-            gameObject = other ? other.gameObject : null;
-        }
-
         public Collision(GameObject other)
         {
             gameObject = other;
-            collider = other ? other.GetComponent<Collider>() : null;
         }
 
         public GameObject gameObject { get; }
-        public Collider collider { get; }
     }
 
     public class Camera : Behaviour

@@ -11,7 +11,6 @@ namespace SuperScrollView
         internal string prefabName;
 
         public bool IsInitHandlerCalled { get; set; }
-        public int ItemIndex { get; set; }
     }
 
     public class LoopListView2 : MonoBehaviour
@@ -84,7 +83,6 @@ namespace SuperScrollView
                 LoopListViewItem2 item = getItem(this, row);
                 if (item)
                 {
-                    item.ItemIndex = row;
                     shown.Add(item);
                 }
             }
