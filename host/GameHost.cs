@@ -59,11 +59,13 @@ public static class GameHost
     }
 
     /// <summary>
-    /// Every level has the mode, the car with a part and the end; each scene adds its own items.
+    /// Every level has its camera, the mode, the car with a part and the end; each scene adds its
+    /// own items.
     /// </summary>
     static void BuildLevel(string scene)
     {
         List<GameObject> objs = new List<GameObject>();
+        Make(objs, "Main Camera", 0, 0, typeof(Camera), typeof(CameraAdjust)).transform.position = new Vector3(5, 3, -20);
         GameObject car = Make(objs, "Car", 0, 1, typeof(Rigidbody), typeof(BoxCollider), typeof(CarItem));
         car.transform.forward = Vector3.right;
         GameObject part = Make(objs, "CarPart", 0, 0, typeof(BoxCollider), typeof(CarPartItem));
@@ -211,14 +213,14 @@ public static class GameHost
         }
         if (isCollision)
         {
-            a.SendMessage("OnCollisionEnter", new Collision(b));
-            b.SendMessage("OnCollisionEnter", new Collision(a));
+            a.SendMessage("OnCollisionEnter", new Collision(b), SendMessageOptions.DontRequireReceiver);
+            b.SendMessage("OnCollisionEnter", new Collision(a), SendMessageOptions.DontRequireReceiver);
             return "";
         }
         foreach (string message in new[] { "OnTriggerEnter", "OnTriggerStay" })
         {
-            a.SendMessage(message, b.GetComponent<Collider>());
-            b.SendMessage(message, a.GetComponent<Collider>());
+            a.SendMessage(message, b.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+            b.SendMessage(message, a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
         }
         return "";
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 小车: drives along its forward at its speed once set off, wins on touching the level's end and
+/// The car: drives along its forward at its speed once set off, wins on touching the level's end and
 /// dies on traps. Restart puts it back where it started.
 /// </summary>
 public class CarItem : MonoBehaviour

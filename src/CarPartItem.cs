@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 车体部件: a contact with it counts as one with its car, the CarItem on its parent unless set.
+/// A part of the car's body: a contact with it counts as one with its car, the CarItem on its
+/// parent unless set.
 /// </summary>
 public class CarPartItem : MonoBehaviour
 {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 画线模式: the player draws one line per attempt; the line and the level's items decide whether
-/// the car reaches the end. Items register their draw and restart callbacks from their own Start, so
-/// Instance is set in Awake.
+/// The draw-a-line mode: the player draws one line per attempt; the line and the level's items
+/// decide whether the car reaches the end. Items register their draw and restart callbacks from
+/// their own Start, so Instance is set in Awake.
 /// </summary>
 public class DrawLineMode : BaseGameMode
 {
@@ -93,16 +93,24 @@ public class DrawLineMode : BaseGameMode
         {
             isDrawing = true;
             line = new GameObject("Line");
-            AddPoint(Input.mousePosition);
+            AddPoint(PointerInWorld());
         }
         else if (isDrawing && Input.GetMouseButton(0))
         {
-            AddPoint(Input.mousePosition);
+            AddPoint(PointerInWorld());
         }
         else if (isDrawing && Input.GetMouseButtonUp(0))
         {
             EndLine();
         }
+    }
+
+    //指针经相机投到关卡平面(z=0)上的位置
+    private Vector3 PointerInWorld()
+    {
+        Vector3 screen = Input.mousePosition;
+        screen.z = -Camera.main.transform.position.z;
+        return Camera.main.ScreenToWorldPoint(screen);
     }
 
     private void AddPoint(Vector3 pos)
@@ -169,6 +177,12 @@ public class DrawLineMode : BaseGameMode
         car.ResetCar();
     }
 
+    //正在玩的关卡(VIP关卡或当前关卡)
+    private GameLevelInfo PlayingInfo()
+    {
+        return levelController.CurrentVipLevelData != null ? levelController.CurrentVipLevelData.GetInfo() : levelController.CurrentLevelInfo;
+    }
+
     //小车到达终点
     public void OnCarArrive()
     {
@@ -177,7 +191,7 @@ public class DrawLineMode : BaseGameMode
             return;
         }
         isEnd = true;
-        GameDataSender.SendEventMsg(DataSenderConfig.level_win + levelController.currentId);
+        GameDataSender.SendEventMsg(DataSenderConfig.level_win + PlayingInfo().GetSendID());
         gameController.FinishLevel();
         gameController.GameEnd(true);
     }
@@ -190,7 +204,7 @@ public class DrawLineMode : BaseGameMode
             return;
         }
         isEnd = true;
-        GameDataSender.SendEventMsg(DataSenderConfig.level_die_ + levelController.currentId);
+        GameDataSender.SendEventMsg(DataSenderConfig.level_die_ + PlayingInfo().GetSendID());
         gameController.GameEnd(false);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 体力: every level load costs LevelCost; one point comes back every RecoverSeconds while below
+/// Energy: every level load costs LevelCost; one point comes back every RecoverSeconds while below
 /// MaxEnergy, time away included. With HpSystemSwitch 0, or once unlimited, nothing is taken.
 /// </summary>
 public class EnergyController : IController

@@ -1,5 +1,5 @@
 /// <summary>
-/// 玩家的关卡记录, saved inside PlayerData.
+/// The player's record of one level, saved inside PlayerData.
 /// </summary>
 public class GameLevelData
 {

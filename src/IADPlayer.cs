@@ -1,5 +1,5 @@
 /// <summary>
-/// 广告播放器. AdUtils drives one player; the player reports loads, shows and rewards back to AdUtils.
+/// An ad player. AdUtils drives one player; the player reports loads, shows and rewards back to AdUtils.
 /// </summary>
 public interface IADPlayer
 {

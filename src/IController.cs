@@ -1,5 +1,5 @@
 /// <summary>
-/// 控制器接口. GameManager creates every controller, calls Init in list order and finds them by type.
+/// A controller. GameManager creates every controller, calls Init in list order and finds them by type.
 /// </summary>
 public interface IController
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 数据上报通道. GameDataSender hands every event to the one it was given.
+/// A channel that reports events. GameDataSender hands every event to the one it was given.
 /// </summary>
 public interface IDataEvent
 {

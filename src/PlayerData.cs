@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 玩家存档. Every change is saved at once through PlayerprefsDataService. LitJson cannot read
-/// Dictionary&lt;int, …&gt; keys back, so levelDataDic is keyed by the level id as text.
+/// The player's save, kept through PlayerprefsDataService. Most changes save at once; PlayLevel's
+/// caller saves. LitJson cannot read Dictionary&lt;int, …&gt; keys back, so levelDataDic is keyed
+/// by the level id as text.
 /// </summary>
 public class PlayerData
 {
@@ -65,7 +66,7 @@ public class PlayerData
             {
                 PlayerModelSkinData data = new PlayerModelSkinData();
                 data.Id = info.Id;
-                data.state = info.Id == PrefabsConstant.SkinId ? PlayerModelSkinData.SkinState.Unlocked : PlayerModelSkinData.SkinState.Locked;
+                data.state = info.Id == PrefabsConstant.SkinId ? PlayerModelSkinData.SkinState.Got : PlayerModelSkinData.SkinState.Locked;
                 skinDataList.Add(data);
             }
         }

@@ -38,6 +38,7 @@ public class SelectLevelLineItem : MonoBehaviour
      //正常跳到一关
     public void Click_Skip()
     {
+        (UIManager.GetInstance().GetUI("UIPanelSelectLevel") as UIPanelSelectLevel).GetlevelController().SkipLevel();
         gameController.LoadScene(int.Parse(CurLv.text));
         (UIManager.GetInstance().GetUI("UIPanelSelectLevel") as UIPanelSelectLevel).Hide();
     }
@@ -54,6 +55,7 @@ public class SelectLevelLineItem : MonoBehaviour
         }
         else
         {
+            panelSelectLevel.GetlevelController().SkipLevel();
             gameController.LoadScene(int.Parse(CurLv.text));
         }
         panelSelectLevel.Hide();    

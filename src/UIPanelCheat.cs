@@ -1,5 +1,5 @@
 /// <summary>
-/// 调试界面, shown at start-up over the game.
+/// The debug panel, shown at start-up over the game.
 /// </summary>
 public class UIPanelCheat : UIBase
 {

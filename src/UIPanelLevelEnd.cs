@@ -53,6 +53,7 @@ public class UIPanelLevelEnd : UIBase
         if (!isWin)
         {
             canCount = true;
+            countTime = 0;
             //显示死亡界面
             objFailChild.transform.localScale = Vector3.one * 0.1f;
             objFailChild.transform.DOScale(Vector3.one, 0.7f).SetEase(Ease.OutBack);
@@ -65,6 +66,23 @@ public class UIPanelLevelEnd : UIBase
         }
 
     }
+    /// <summary>
+    /// 失败倒计时, 结束时放弃重试
+    /// </summary>
+    void Update()
+    {
+        if (!canCount)
+        {
+            return;
+        }
+        countTime += Time.deltaTime;
+        imageTimeCount.fillAmount = 1 - countTime / totalCountTime;
+        if (countTime >= totalCountTime)
+        {
+            NoRetry();
+        }
+    }
+
     /// <summary>
     /// 下一关
     /// </summary>

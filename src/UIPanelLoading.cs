@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 启动加载界面: shows the start-up progress and goes away at 100.
+/// The start-up loading screen: shows the start-up progress and goes away at 100.
 /// </summary>
 public class UIPanelLoading : UIBase
 {

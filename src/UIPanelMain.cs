@@ -12,8 +12,8 @@ public class UIPanelMain : UIBase
     /// Set in Start, so it stays null until this panel's Start has run.
     /// </summary>
     private static UIPanelMain instance;
-    public const string resName = "UIPanelMain";
-    public const string UIName = "UIPanelMain";
+    public static string resName = "UIPanelMain";
+    public static string UIName = "UIPanelMain";
     public static UIPanelMain Instance
     {
         get
@@ -165,6 +165,7 @@ public class UIPanelMain : UIBase
     {
         GameLevelInfo gameLevel = levelController.GetNextLevel();
         UIManager.GetInstance().Hide("UIPanelShare", true);
+        levelController.SkipLevel();
         gameController.LoadScene(gameLevel.Id);
     }
 
@@ -184,6 +185,7 @@ public class UIPanelMain : UIBase
     public void LastLevel()
     {
         GameLevelInfo gameLevel = levelController.GetLastLevel();
+        levelController.SkipLevel();
         gameController.LoadScene(gameLevel.Id);
     }
 
@@ -197,6 +199,7 @@ public class UIPanelMain : UIBase
             int index = 0;
             if (int.TryParse(field.text, out index))
             {
+                levelController.SkipLevel();
                 gameController.LoadScene(index);
             }
         }

@@ -4,7 +4,7 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.ResourceManagement.ResourceProviders;
 
 /// <summary>
-/// 场景加载界面: shows a level scene's load progress until the level is ready.
+/// The scene loading screen: shows a level scene's load progress until the level is ready.
 /// </summary>
 public class UIPanelSceneLoading : UIBase
 {

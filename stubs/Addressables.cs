@@ -13,12 +13,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal Scene(string name)
-        {
-            this.name = name;
-        }
-
-        public string name { get; }
     }
 }
 
@@ -39,57 +33,12 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 {
     public class AsyncOperationHandle
     {
-        Action<AsyncOperationHandle> completed;
-        internal object result;
-
         internal AsyncOperationHandle()
         {
         }
 
-        public bool IsDone { get; private set; }
+        public bool IsDone { get; internal set; }
         public float PercentComplete => IsDone ? 1f : 0f;
-        public object Result => result;
-
-        public event Action<AsyncOperationHandle> Completed
-        {
-            add => Add(ref completed, value, this);
-            remove => completed -= value;
-        }
-
-        internal void Finish(object value)
-        {
-            result = value;
-            IsDone = true;
-            Raise();
-        }
-
-        internal virtual void Raise()
-        {
-            Raise(ref completed, this);
-        }
-
-        // A handler added after completion runs at once.
-        internal void Add<TH>(ref Action<TH> handlers, Action<TH> handler, TH handle)
-        {
-            if (IsDone)
-            {
-                EngineLoop.Guard(() => handler(handle));
-            }
-            else
-            {
-                handlers += handler;
-            }
-        }
-
-        internal static void Raise<TH>(ref Action<TH> handlers, TH handle)
-        {
-            Action<TH> all = handlers;
-            handlers = null;
-            foreach (Action<TH> handler in all?.GetInvocationList() ?? Array.Empty<Delegate>())
-            {
-                EngineLoop.Guard(() => handler(handle));
-            }
-        }
     }
 
     public class AsyncOperationHandle<TObject> : AsyncOperationHandle
@@ -100,18 +49,35 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         {
         }
 
-        public new TObject Result => result is TObject t ? t : default;
+        public TObject Result { get; private set; }
 
-        public new event Action<AsyncOperationHandle<TObject>> Completed
+        // A handler added after completion runs at once.
+        public event Action<AsyncOperationHandle<TObject>> Completed
         {
-            add => Add(ref completed, value, this);
+            add
+            {
+                if (IsDone)
+                {
+                    EngineLoop.Guard(() => value(this));
+                }
+                else
+                {
+                    completed += value;
+                }
+            }
             remove => completed -= value;
         }
 
-        internal override void Raise()
+        internal void Finish(TObject value)
         {
-            base.Raise();
-            Raise(ref completed, this);
+            Result = value;
+            IsDone = true;
+            Action<AsyncOperationHandle<TObject>> all = completed;
+            completed = null;
+            foreach (Action<AsyncOperationHandle<TObject>> handler in all?.GetInvocationList() ?? Array.Empty<Delegate>())
+            {
+                EngineLoop.Guard(() => handler(this));
+            }
         }
     }
 }
@@ -122,10 +88,7 @@ namespace UnityEngine.AddressableAssets
     {
         public enum MergeMode
         {
-            None,
-            UseFirst,
-            Union,
-            Intersection
+            Union
         }
 
         // Builds view key (named key) under parent, live, when the operation completes.
@@ -134,7 +97,7 @@ namespace UnityEngine.AddressableAssets
             return Later(() => Views.Build(key, parent ? parent : null, true));
         }
 
-        // The view built as an asset (not live), or a blank placeholder object named key.
+        // The view built as an asset (not live); an unknown key logs an error and gives null.
         public static AsyncOperationHandle<TObject> LoadAssetAsync<TObject>(string key)
         {
             return Later(() => Asset<TObject>(key));
@@ -161,15 +124,11 @@ namespace UnityEngine.AddressableAssets
             return Later(() =>
             {
                 EngineLoop.LoadScene(key);
-                return new SceneInstance(new Scene(key));
+                return new SceneInstance(new Scene());
             });
         }
 
         public static void Release<TObject>(AsyncOperationHandle<TObject> handle)
-        {
-        }
-
-        public static void Release(AsyncOperationHandle handle)
         {
         }
 
@@ -191,8 +150,12 @@ namespace UnityEngine.AddressableAssets
                 Debug.LogError("Addressables: no " + typeof(TObject).Name + " for key '" + key + "'");
                 return default;
             }
-            GameObject go = Views.Exists(key) ? Views.Build(key, null, false) : new GameObject(key, false);
-            return (TObject)(object)go;
+            if (!Views.Exists(key))
+            {
+                Debug.LogError("Addressables: no asset for key '" + key + "'");
+                return default;
+            }
+            return (TObject)(object)Views.Build(key, null, false);
         }
     }
 }

@@ -7,11 +7,8 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        protected readonly string className;
-
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
         }
 
         public void CallStatic(string methodName, params object[] args)
@@ -32,9 +29,6 @@ namespace UnityEngine
                     break;
                 case "UMEvent":
                     Debug.Log("UMEvent " + (args.Length > 0 ? args[0] : "") + " " + (args.Length > 1 ? args[1] : ""));
-                    break;
-                default:
-                    Debug.Log(className + "." + methodName);
                     break;
             }
         }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (Invoke, StartCoroutine, print),
 // with Coroutine and AsyncOperation.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -20,7 +19,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
         internal void Kill()
@@ -31,7 +29,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour

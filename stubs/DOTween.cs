@@ -5,19 +5,11 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset,
-        Linear,
-        InQuad,
-        OutQuad,
-        InOutQuad,
-        InBack,
-        OutBack,
-        InOutBack
+        OutBack
     }
 
     public class Tween
     {
-        internal Ease ease = Ease.Unset;
     }
 
     public class Tweener : Tween
@@ -37,7 +29,6 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease;
             return t;
         }
     }

@@ -1,5 +1,5 @@
-// The engine's player loop (the one entry that is not Unity's): the host and tests call Step to run
-// a frame. It sends Unity's messages by name, runs Invokes, coroutines and async operations.
+// The engine's player loop (not Unity's API): the host and tests call Step to run a frame. It sends
+// Unity's messages by name, runs Invokes, coroutines and async operations.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -187,7 +187,7 @@ namespace UnityEngine
 
         static bool CanReceive(Component c)
         {
-            return !c.destroyed && c.awoken && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+            return !c.destroyed && c.awoken && c.gameObject.activeInHierarchy;
         }
 
         static List<Component> AllComponents()

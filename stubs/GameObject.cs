@@ -1,5 +1,6 @@
 // Stand-in for Unity's GameObject: a named node with components, active state, Find by name and
-// SendMessage. Every GameObject's transform is a RectTransform.
+// SendMessage (an error when no method receives it, unless DontRequireReceiver), with
+// SendMessageOptions. Every GameObject's transform is a RectTransform.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -85,8 +92,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Existing.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => Existing.FirstOrDefault(type.IsInstanceOfType);
-
         // Self first, then the children depth first; only active objects count.
         public T GetComponentInChildren<T>()
         {
@@ -124,23 +129,34 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            Send(methodName, false, null);
+            Send(methodName, false, null, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value)
         {
-            Send(methodName, true, value);
+            Send(methodName, true, value, SendMessageOptions.RequireReceiver);
         }
 
-        void Send(string methodName, bool hasArg, object arg)
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            Send(methodName, true, value, options);
+        }
+
+        void Send(string methodName, bool hasArg, object arg, SendMessageOptions options)
+        {
+            bool received = false;
             foreach (Component c in components.ToArray())
             {
                 MethodInfo m = c.destroyed ? null : EngineLoop.FindMethod(c.GetType(), methodName);
                 if (m != null)
                 {
+                    received = true;
                     EngineLoop.Call(c, m, hasArg, arg);
                 }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 

@@ -1,23 +1,18 @@
 // Stand-in for Unity's Input, Touch, Screen and Time. The host sets the device's state (mouse,
-// touches, screen size); the frame step derives the button edges and advances the time.
-using System.Collections.Generic;
+// screen size); there are no touches. The frame step derives the button edges and advances the time.
+using System;
 
 namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public int fingerId { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input
@@ -30,16 +25,13 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool mouseHeld { get; set; }
 
-        // Host-facing: the touches of this frame (none by default).
-        public static List<Touch> touchList { get; set; } = new List<Touch>();
-
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
-        public static int touchCount => touchList.Count;
+        public static int touchCount => 0;
 
-        public static Touch GetTouch(int index) => touchList[index];
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
 
         internal static void BeginFrame()
         {
@@ -56,7 +48,6 @@ namespace UnityEngine
         {
             down = up = heldLastFrame = mouseHeld = false;
             mousePosition = Vector3.zero;
-            touchList = new List<Touch>();
         }
     }
 

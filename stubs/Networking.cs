@@ -15,12 +15,9 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
+        internal UnityWebRequestAsyncOperation()
         {
-            webRequest = request;
         }
-
-        public UnityWebRequest webRequest { get; }
     }
 
     public class UnityWebRequest : IDisposable
@@ -42,7 +39,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation(this);
+            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation();
             Uri uri = Uri.TryCreate(url, UriKind.Absolute, out Uri parsed) ? parsed : null;
             Task<Reply> task = uri != null && uri.IsFile ? null : Task.Run(() => Fetch(uri));
             EngineLoop.AddPending(() => task == null || task.IsCompleted, () =>

@@ -81,27 +81,14 @@ namespace UnityEngine
                 .OfType<T>().ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-        // A view asset is built again from its view, in the scene; another object is copied with its
-        // component types.
+        // A view asset is built again from its view, in the scene (null, with an error, when there is
+        // no view of that name).
         public static Object Instantiate(Object original)
         {
-            GameObject source = original as GameObject;
-            if (source == null)
+            GameObject copy = Views.Build(original.name, null, true);
+            if (copy != null)
             {
-                Object clone = (Object)original.MemberwiseClone();
-                clone.name = original.name + "(Clone)";
-                return clone;
-            }
-            GameObject copy = !source.isLive && Views.Exists(source.name) ? Views.Build(source.name, null, true) : new GameObject(source.name);
-            copy.name = source.name + "(Clone)";
-            foreach (Component c in source.components)
-            {
-                if (copy.GetComponent(c.GetType()) == null)
-                {
-                    copy.AddComponent(c.GetType());
-                }
+                copy.name = original.name + "(Clone)";
             }
             return copy;
         }

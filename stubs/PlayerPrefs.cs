@@ -10,13 +10,12 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static string path = "playerprefs.json";
-        static Dictionary<string, object> values;
+        static Dictionary<string, string> values;
 
         // Host-facing: the file, relative to the current folder. Setting it drops the values in
         // memory, so the next access loads from the new file.
         public static string filePath
         {
-            get => path;
             set
             {
                 path = value;
@@ -24,7 +23,7 @@ namespace UnityEngine
             }
         }
 
-        static Dictionary<string, object> Values
+        static Dictionary<string, string> Values
         {
             get
             {
@@ -36,9 +35,9 @@ namespace UnityEngine
             }
         }
 
-        static Dictionary<string, object> Load()
+        static Dictionary<string, string> Load()
         {
-            Dictionary<string, object> loaded = new Dictionary<string, object>();
+            Dictionary<string, string> loaded = new Dictionary<string, string>();
             if (!File.Exists(path))
             {
                 return loaded;
@@ -65,7 +64,7 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue)
         {
-            return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+            return Values.TryGetValue(key, out string v) ? v : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -77,7 +76,7 @@ namespace UnityEngine
 
         public static void DeleteAll()
         {
-            values = new Dictionary<string, object>();
+            values = new Dictionary<string, string>();
         }
 
         public static void Save()

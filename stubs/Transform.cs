@@ -80,14 +80,6 @@ namespace UnityEngine
         internal void Attach(Transform p, bool worldPositionStays)
         {
             p = p ? p : null;
-            for (Transform t = p; t is not null; t = t.parentT)
-            {
-                if (ReferenceEquals(t, this))
-                {
-                    Debug.LogError("SetParent: '" + name + "' cannot be its own ancestor");
-                    return;
-                }
-            }
             Vector3 world = position;
             parentT?.children.Remove(this);
             parentT = p;

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UI: Canvas, CanvasGroup, the UnityEngine.UI components the game touches
 // (Text, Image, RawImage, InputField, Button, CanvasScaler) and EventSystem. Nothing is rendered.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -27,6 +26,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
+        public float fillAmount { get; set; } = 1f;
     }
 
     public class RawImage : Graphic
@@ -45,19 +45,10 @@ namespace UnityEngine.UI
 
         public class ButtonClickedEvent
         {
-            readonly List<Action> listeners = new List<Action>();
-
+            // Nothing presses a button here (the host sends the click's method by name), so the
+            // listeners are never called.
             public void AddListener(Action call)
             {
-                listeners.Add(call);
-            }
-
-            public void Invoke()
-            {
-                foreach (Action call in listeners.ToArray())
-                {
-                    call();
-                }
             }
         }
     }
@@ -77,8 +68,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current => current_ ??= new EventSystem();
 
         // Nothing is rendered, so the pointer is never over UI.
-        public bool IsPointerOverGameObject() => false;
-
         public bool IsPointerOverGameObject(int pointerId) => false;
     }
 }

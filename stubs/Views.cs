@@ -1,7 +1,7 @@
 // Stand-in for prefabs: builds the GameObject tree of the view file <EngineLoop.ViewsPath>/<key>.txt.
 // Lines: "TypeName" (a root component), "field: TypeName" (a component on that field's child),
 // "field: N" (list length), "field: inactive" (that child starts inactive), "field: under other"
-// (that child sits under the child of field other); '#' comments. Each
+// (that child sits under the part named other, anywhere in the view); '#' comments. Each
 // public field of an added component that is null and holds a GameObject or a Component gets a blank
 // child named after the field, wired the same way a few levels down; then the tree gets its Awakes.
 using System;
@@ -16,7 +16,6 @@ namespace UnityEngine
     internal static class Views
     {
         const int MaxDepth = 4;
-        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         sealed class Spec
         {
@@ -47,7 +46,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<string, string> pair in spec.parents)
             {
-                ChildOf(root.transform, pair.Key).Attach(ChildOf(root.transform, pair.Value), false);
+                PartOf(root.transform, pair.Key).Attach(PartOf(root.transform, pair.Value), false);
             }
             EngineLoop.AwakeTree(root);
             return root;
@@ -118,7 +117,7 @@ namespace UnityEngine
             }
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(HideInInspector)))
+                if (f.IsInitOnly)
                 {
                     continue;
                 }
@@ -132,38 +131,40 @@ namespace UnityEngine
                     }
                     continue;
                 }
-                Type item = ft.IsArray ? ft.GetElementType()
-                    : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                Type item = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 if (item == null || !Wirable(item) || (value is ICollection existing && existing.Count > 0))
                 {
                     continue;
                 }
                 spec.lengths.TryGetValue(f.Name, out int n);
-                IList list = ft.IsArray ? Array.CreateInstance(item, n) : (IList)Activator.CreateInstance(ft);
+                IList list = (IList)Activator.CreateInstance(ft);
                 for (int i = 0; i < n; i++)
                 {
-                    object child = MakeChild(c.transform, f.Name + i, f.Name, item, spec, depth);
-                    if (ft.IsArray)
-                    {
-                        list[i] = child;
-                    }
-                    else
-                    {
-                        list.Add(child);
-                    }
+                    list.Add(MakeChild(c.transform, f.Name + i, f.Name, item, spec, depth));
                 }
                 f.SetValue(c, list);
             }
         }
 
-        static Transform ChildOf(Transform parent, string name)
+        // The part named name anywhere under root, the shallowest first.
+        static Transform PartOf(Transform root, string name)
         {
-            for (int i = 0; i < parent.childCount; i++)
+            List<Transform> level = new List<Transform> { root };
+            while (level.Count > 0)
             {
-                if (parent.GetChild(i).name == name)
+                List<Transform> next = new List<Transform>();
+                foreach (Transform parent in level)
                 {
-                    return parent.GetChild(i);
+                    for (int i = 0; i < parent.childCount; i++)
+                    {
+                        if (parent.GetChild(i).name == name)
+                        {
+                            return parent.GetChild(i);
+                        }
+                        next.Add(parent.GetChild(i));
+                    }
                 }
+                level = next;
             }
             return null;
         }
@@ -176,11 +177,7 @@ namespace UnityEngine
             go.transform.Attach(parent, false);
             go.SetActiveQuiet(!spec.inactive.Contains(field));
             object result = go;
-            if (typeof(Transform).IsAssignableFrom(type))
-            {
-                result = go.transform;
-            }
-            else if (type != typeof(GameObject))
+            if (type != typeof(GameObject))
             {
                 Component c = go.Add(type, false);
                 Wire(c, spec, depth + 1);
@@ -199,28 +196,8 @@ namespace UnityEngine
         // A component type by simple (or full) name, across all loaded assemblies.
         static Type FindType(string name)
         {
-            if (!types.TryGetValue(name, out Type found))
-            {
-                found = AppDomain.CurrentDomain.GetAssemblies().SelectMany(TypesOf)
-                    .FirstOrDefault(t => t != null && (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
-                if (found != null)
-                {
-                    types[name] = found;
-                }
-            }
-            return found;
-        }
-
-        static Type[] TypesOf(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types;
-            }
+            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
         }
     }
 }

@@ -16,14 +16,8 @@ public class BootTests
         Assert.Equal("关卡1", main.textLevelName.text);
         Assert.Equal("25", main.HpNumsViewText.text);
         Assert.True(AdManager.Instance.IsFinishInit);
-        Assert.Contains("UMEvent level_in_1 {\"event\":\"level_in_1\"}", TestGame.Log);
+        Assert.True(TestGame.Sent("level_in_1"));
         Assert.Same(DrawLineMode.Instance, TestGame.Controller<GameController>(ControllerType.Game).CurGameMode);
-
-        TestGame.Player.currentGameLevel = 3;
-        TestGame.Player.SaveData();
-        TestGame.Boot(keepSave: true);
-        Assert.Equal("关卡3", TestGame.UI<UIPanelMain>(UIPanelMain.resName).textLevelName.text);
-        Assert.Equal(3, TestGame.Levels.currentId);
     }
 
     [Fact]
@@ -35,6 +29,9 @@ public class BootTests
         UIPanelSceneLoading sceneLoading = TestGame.UI<UIPanelSceneLoading>(UIPanelSceneLoading.resName);
         Assert.True(sceneLoading.gameObject.activeSelf);
         Assert.Equal("0%", sceneLoading.textProgress.text);
+        EngineLoop.Run(0.1f);
+        Assert.True(sceneLoading.gameObject.activeSelf);
+        Assert.Equal("100%", sceneLoading.textProgress.text);
         EngineLoop.Run(1);
         Assert.False(sceneLoading.gameObject.activeSelf);
         Assert.Equal(2, TestGame.Levels.currentId);

@@ -14,6 +14,11 @@ public class EnergyTests
         get { return TestGame.UI<UIPanelMain>(UIPanelMain.resName); }
     }
 
+    static PlayerData Saved()
+    {
+        return PlayerprefsDataService.GetData<PlayerData>("PlayerData0");
+    }
+
     [Fact]
     public void AnAdAddsTheConfiguredEnergy()
     {
@@ -60,7 +65,7 @@ public class EnergyTests
     public void LoadsCostEnergyDownToZero()
     {
         TestGame.Boot();
-        Assert.Equal(EnergyController.MaxEnergy - EnergyController.LevelCost, TestGame.Player.energy);
+        Assert.Equal(25, TestGame.Player.energy);
         TestGame.Player.energy = 3;
         Assert.False(Energy.CheckEnergyEnough());
         TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1");
@@ -86,15 +91,19 @@ public class EnergyTests
         TestGame.Boot();
         TestGame.Player.energy = 10;
         TestGame.Run("focus off");
+        Assert.Equal(10, Saved().energy);
         TestGame.Player.energyTime -= 3 * EnergyController.RecoverSeconds + 10;
         TestGame.Run("focus on");
         Assert.Equal(13, TestGame.Player.energy);
 
+        TestGame.Player.energy = 12;
         EngineLoop.Quit();
-        TestGame.Player.energyTime -= 4 * EnergyController.RecoverSeconds + 10;
-        TestGame.Player.SaveData();
+        PlayerData saved = Saved();
+        Assert.Equal(12, saved.energy);
+        saved.energyTime -= 4 * EnergyController.RecoverSeconds + 10;
+        PlayerprefsDataService.InsertData(saved);
         TestGame.Boot(keepSave: true);
-        Assert.Equal(13 + 4 - EnergyController.LevelCost, TestGame.Player.energy);
+        Assert.Equal(11, TestGame.Player.energy);
     }
 
     [Fact]

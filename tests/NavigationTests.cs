@@ -20,8 +20,11 @@ public class NavigationTests
     public void NextLastSkipAndGoToLevel()
     {
         TestGame.Boot();
-        TestGame.Run("click UIPanelMain LastLevel\nwait 1");
+        GameObject skip = TestGame.UI<UIPanelMain>(UIPanelMain.resName).objBtnSkip;
+        Assert.False(skip.activeSelf);
+        TestGame.Run("click UIPanelMain LastLevel\nwait 11");
         Assert.Equal(1, TestGame.Levels.currentId);
+        Assert.True(skip.activeSelf);
         TestGame.Run("click UIPanelMain NextLevelAD\nwait 1");
         Assert.True(TestGame.Player.GetGLData(1).IsFinish);
         Assert.Equal(2, TestGame.Levels.currentId);
@@ -34,12 +37,17 @@ public class NavigationTests
         Assert.Equal(4, TestGame.Levels.currentId);
         TestGame.Run("click UIPanelMain LastLevel\nwait 1");
         Assert.Equal(1, TestGame.Levels.currentId);
+        TestGame.Levels.RemoveLevels("104");
+        TestGame.Run("click UIPanelMain NextLevel\nwait 1");
+        Assert.Equal(2, TestGame.Levels.currentId);
+        TestGame.Run("click UIPanelMain GoToLevel 7\nwait 1\nclick UIPanelMain NextLevel\nwait 1");
+        Assert.Equal(7, TestGame.Levels.currentId);
 
         TestGame.Run("click UIPanelMain GoToLevel 3\nwait 1");
         Assert.Equal(3, TestGame.Levels.currentId);
         TestGame.UI<UIPanelMain>(UIPanelMain.resName).field.text = "";
         TestGame.Run("click UIPanelMain GoToLevel\nwait 1");
-        Assert.Equal("", TestGame.Run("click UIPanelMain GoToLevel abc\nwait 1"));
+        TestGame.Run("click UIPanelMain GoToLevel abc\nwait 1");
         Assert.Equal(3, TestGame.Levels.currentId);
     }
 
@@ -89,7 +97,7 @@ public class NavigationTests
         Assert.False(TestGame.UI<UIPanelSelectLevel>("UIPanelSelectLevel").gameObject.activeSelf);
 
         int loads = TestGame.Log.FindAll(line => line.StartsWith("UMEvent level_in_")).Count;
-        TestGame.Run("draw 0,0 1,0 2,0\nclick UIPanelMain Click_Return\nwait 0.1\ncell 3 Click_CurLevel\nwait 1");
+        TestGame.Run("draw 100,550 200,550 300,550\nclick UIPanelMain Click_Return\nwait 0.1\ncell 3 Click_CurLevel\nwait 1");
         Assert.Equal(loads, TestGame.Log.FindAll(line => line.StartsWith("UMEvent level_in_")).Count);
         Assert.True(TestGame.Sent("level_restart_3"));
         Assert.Null(GameObject.Find("Line"));
@@ -100,31 +108,40 @@ public class NavigationTests
     {
         string config = Path.Combine(Path.GetTempPath(), "drawline-vip.json");
         File.WriteAllText(config, "{\"VipGameIds\":\"201\",\"VipTimes\":1,\"VipCloseFulllAd\":1,\"ShowFullAdId\":99}");
+        string twoWins = "touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1\ntouch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1";
+        TestGame.Boot(config: "file://" + config);
+        TestGame.Run(twoWins);
+        Assert.Null(TestGame.Levels.CurrentVipLevelData);
+        Assert.Equal(3, TestGame.Levels.currentId);
+
         TestGame.Boot(config: "file://" + config, setup: () => GameManager.VipLevelEnable = true);
-        TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
-        Assert.Equal(2, TestGame.Levels.currentId);
-        TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
+        TestGame.Run(twoWins);
         UIPanelVip vip = TestGame.UI<UIPanelVip>("UIPanelVip");
         Assert.True(vip.gameObject.activeSelf);
         Assert.Equal("Cross the lake in one line", vip.levelDetailTxt.text);
+        Assert.NotNull(ResManager.Instance.GetObject("RT/vipRt"));
         Assert.Equal(7, TestGame.Levels.CurrentVipLevelData.InfoId);
         Assert.Equal(2, TestGame.Levels.currentId);
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.3");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.3");
         Assert.Null(GameObject.Find("Line"));
-
-        TestGame.Run("click UIPanelVip Play\nwait 0.1\ndraw 0,0 1,0 2,0\nwait 0.3");
-        Assert.Null(TestGame.UI<UIPanelVip>("UIPanelVip"));
-        Assert.True(GameObject.Find("Car").transform.position.x > 0);
-
-        TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
-        Assert.Equal(3, TestGame.Levels.currentId);
-        Assert.Null(TestGame.Levels.CurrentVipLevelData);
-        TestGame.Run("wait 10\ntouch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
-        Assert.True(TestGame.UI<UIPanelVip>("UIPanelVip").gameObject.activeSelf);
         TestGame.Log.Clear();
-        TestGame.Run("click UIPanelVip GiveUp\nwait 1");
+        TestGame.Run("wait 10\nclick UIPanelVip GiveUp\nwait 1");
         Assert.Contains("播放插屏...", TestGame.Log);
         Assert.Null(TestGame.Levels.CurrentVipLevelData);
-        Assert.Equal(4, TestGame.Levels.currentId);
+        Assert.Equal(3, TestGame.Levels.currentId);
+
+        TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
+        Assert.Equal(7, TestGame.Levels.CurrentVipLevelData.InfoId);
+        TestGame.Run("click UIPanelVip Play\nwait 0.1\ndraw 100,550 200,550 300,550\nwait 0.3");
+        Assert.Null(TestGame.UI<UIPanelVip>("UIPanelVip"));
+        Assert.True(GameObject.Find("Car").transform.position.x > 0);
+        TestGame.Run("touch Car End\nwait 1.5");
+        Assert.True(TestGame.Sent("level_win_7"));
+
+        TestGame.Run("click UIPanelMain Click_Return\nwait 0.1\ncell 4 Click_Skip\nwait 1");
+        Assert.Null(TestGame.Levels.CurrentVipLevelData);
+        Assert.Null(TestGame.UI<UIPanelVip>("UIPanelVip"));
+        Assert.Equal("关卡4", TestGame.UI<UIPanelMain>(UIPanelMain.resName).textLevelName.text);
+        Assert.Equal(4, PlayerprefsDataService.GetData<PlayerData>("PlayerData0").currentGameLevel);
     }
 }

@@ -14,7 +14,8 @@ public class PlayTests
     public void DrawingSetsTheCarOffAndReachingTheEndWins()
     {
         TestGame.Boot();
-        TestGame.Run("wait 5\ndraw 0,0 1,0 2,0\nwait 1");
+        TestGame.Run("wait 5\ndraw 375,667 475,667 575,667\nwait 1");
+        Assert.Equal(new Vector3(5, 3, 0), Find("LinePoint").transform.position);
         Assert.True(Find("Car").transform.position.x > 1);
         TestGame.Run("touch Car End\nwait 1.5");
         Assert.True(TestGame.Player.GetGLData(1).IsFinish);
@@ -30,10 +31,10 @@ public class PlayTests
     public void ALineOfOnePointIsDroppedAndOnlyOneLineIsDrawnPerAttempt()
     {
         TestGame.Boot();
-        TestGame.Run("draw 0,0\nwait 0.5");
+        TestGame.Run("draw 100,550\nwait 0.5");
         Assert.Null(Find("Line"));
         Assert.Equal(CarStart, Find("Car").transform.position);
-        TestGame.Run("draw 0,0 0.1,0 1,0\ndraw 0,2 1,2 2,2");
+        TestGame.Run("draw 100,550 105,550 160,550\ndraw 100,600 200,600 300,600");
         Assert.Equal(2, Find("Line").transform.childCount);
         Assert.False(Find("LinePoint").GetComponent<Rigidbody>().isKinematic);
     }
@@ -42,21 +43,28 @@ public class PlayTests
     public void DyingFailsOnceAndRetryOrNoRetryFollows()
     {
         TestGame.Boot();
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.5\ntouch Car Spike\ntouch Car End\nwait 1.5");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.5\ntouch Car Spike\ntouch Car End\nwait 1.5");
         Assert.Single(TestGame.Log.FindAll(line => line.StartsWith("UMEvent level_die_1 ")));
         Assert.False(TestGame.Sent("level_win_1"));
         UIPanelLevelEnd end = TestGame.UI<UIPanelLevelEnd>("UIPanelLevelEnd");
         Assert.True(end.objFail.activeSelf);
         Assert.False(end.objWin.activeSelf);
 
+        AdUtils.OnLoadRewardAdError();
         TestGame.Run("click UIPanelLevelEnd Retry\nwait 0.2");
+        Assert.True(end.gameObject.activeSelf);
+        Assert.NotNull(Find("Line"));
+        TestGame.Run("wait 2\nclick UIPanelLevelEnd Retry\nwait 0.2");
         Assert.False(end.gameObject.activeSelf);
         Assert.Null(Find("Line"));
         Assert.Equal(CarStart, Find("Car").transform.position);
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.5");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.5");
         Assert.True(Find("Car").transform.position.x > 0);
 
-        TestGame.Run("touch Car Spike\nwait 1.5\nclick UIPanelLevelEnd NoRetry\nwait 1");
+        TestGame.Run("touch Car Spike\nwait 5");
+        Assert.InRange(end.imageTimeCount.fillAmount, 0.4f, 0.6f);
+        Assert.Equal(1, TestGame.Levels.currentId);
+        TestGame.Run("wait 5");
         Assert.Equal(2, TestGame.Levels.currentId);
         Assert.False(TestGame.Player.GetGLData(1).IsFinish);
     }
@@ -65,20 +73,20 @@ public class PlayTests
     public void RestartFromThePanelOrFromTheLineTouchingABombOrACat()
     {
         TestGame.Boot();
-        TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1\ndraw 0,0 1,0 2,0\nwait 0.5\nclick UIPanelMain Restart");
+        TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1\ndraw 100,550 200,550 300,550\nwait 0.5\nclick UIPanelMain Restart");
         Assert.Null(Find("Line"));
         Assert.Equal(CarStart, Find("Car").transform.position);
         Assert.True(TestGame.Sent("level_restart_2"));
 
-        foreach (string item in new[] { "Bomb", "Cat" })
+        foreach (string contact in new[] { "LinePoint Bomb", "LinePoint Cat", "Cat Portal" })
         {
-            TestGame.Run("draw 0,0 1,0 2,0\nwait 0.2\nhit LinePoint " + item + "\nwait 0.3");
+            TestGame.Run("draw 100,550 200,550 300,550\nwait 0.2\nhit " + contact + "\nwait 0.3");
             Assert.NotNull(Find("Line"));
             TestGame.Run("wait 0.3");
             Assert.Null(Find("Line"));
             Assert.Equal(CarStart, Find("Car").transform.position);
         }
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.2\nhit Car Bomb\nwait 1.5");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.2\nhit Car Bomb\nwait 1.5");
         Assert.True(TestGame.Sent("level_die_2"));
     }
 
@@ -90,7 +98,7 @@ public class PlayTests
         TestGame.Run("wait 1");
         Assert.False(spike.isKinematic);
         spike.transform.position = new Vector3(9, 9, 0);
-        TestGame.Run("draw 0,0 1,0 2,0\ntouch Car Water");
+        TestGame.Run("draw 100,550 200,550 300,550\ntouch Car Water");
         Rigidbody car = Find("Car").GetComponent<Rigidbody>();
         Assert.Equal(2, car.velocity.y, 3);
         TestGame.Run("touch CarPart Speed");
@@ -98,13 +106,17 @@ public class PlayTests
         TestGame.Run("click UIPanelMain Restart");
         Assert.Equal(new Vector3(5, 0, 0), spike.transform.position);
         Assert.Equal(3, Find("Car").GetComponent<CarItem>().speed);
+
+        TestGame.Run("draw 100,550 200,550 300,550\ntouch CarPart Spike\nwait 1.5\nclick UIPanelLevelEnd Retry\nwait 0.2");
+        TestGame.Run("draw 100,550 200,550 300,550\nhit Car Spike\nwait 1.5");
+        Assert.Equal(2, TestGame.Log.FindAll(line => line.StartsWith("UMEvent level_die_1 ")).Count);
     }
 
     [Fact]
     public void ShuttleAndButtonItems()
     {
         TestGame.Boot();
-        TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1\ndraw 0,0 1,0 2,0\nwait 0.2\ntouch Car Portal");
+        TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1\ndraw 100,550 200,550 300,550\nwait 0.2\ntouch Car Portal");
         Assert.Equal(Find("PortalExit").transform.position, Find("Car").transform.position);
         Assert.True(Find("Car").GetComponent<Rigidbody>().velocity.x > 0);
 
@@ -124,7 +136,7 @@ public class PlayTests
     public void BackwardShuttleReversesTheCar()
     {
         TestGame.Boot();
-        TestGame.Run("click UIPanelMain GoToLevel 6\nwait 1\ndraw 0,0 1,0 2,0\nwait 0.2\ntouch Car BackPortal\nwait 0.2");
+        TestGame.Run("click UIPanelMain GoToLevel 6\nwait 1\ndraw 100,550 200,550 300,550\nwait 0.2\ntouch Car BackPortal\nwait 0.2");
         Transform car = Find("Car").transform;
         Assert.True(car.forward.x < -0.99f);
         Assert.True(car.position.x < 1);
@@ -139,7 +151,7 @@ public class PlayTests
         Collider noDraw = Find("NoDraw").GetComponent<Collider>();
         Assert.True(plank.isTrigger);
         Assert.False(noDraw.isTrigger);
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.8");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.8");
         Assert.Equal(CarStart, Find("Car").transform.position);
         Assert.False(plank.isTrigger);
         Assert.True(noDraw.isTrigger);
@@ -169,7 +181,7 @@ public class PlayTests
         Assert.True(box.isKinematic);
         Assert.True(gate.isTrigger);
 
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 0.5");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 0.5");
         Assert.False(lever.isKinematic);
         Assert.False(lever.GetComponent<Collider>().isTrigger);
         Assert.False(box.isKinematic);
@@ -179,13 +191,15 @@ public class PlayTests
         Assert.True(lever.isKinematic);
         Assert.True(lever.GetComponent<Collider>().isTrigger);
         Assert.Equal(CarStart, Find("Car").transform.position);
-        TestGame.Run("draw 0,0 1,0 2,0\nwait 1.3");
+        TestGame.Run("draw 100,550 200,550 300,550\nwait 1.3");
         Assert.True(Find("Car").transform.position.x > 0);
 
         TestGame.Run("wait 1");
         Assert.True(mover.GetComponent<Rigidbody>().velocity.x < 0);
         TestGame.Run("click UIPanelMain Restart");
         Assert.Equal(new Vector3(4, 3, 0), mover.localPosition);
+        EngineLoop.Step();
+        Assert.True(mover.GetComponent<Rigidbody>().velocity.x > 0);
         TestGame.Run("touch Car Mover\nwait 1.5");
         Assert.True(TestGame.Sent("level_die_4"));
     }

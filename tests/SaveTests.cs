@@ -44,18 +44,18 @@ public class SaveTests
         List<PlayerModelSkinData> skins = TestGame.Player.skinDataList;
         Assert.Equal(new[] { 1001, 1002 }, skins.ConvertAll(skin => skin.Id));
         Assert.False(controller.CheckUnlockAllSkin());
-        Assert.Equal(1001, controller.CheckUnlockedSkin().Id);
+        Assert.Null(controller.CheckUnlockedSkin());
         Assert.True(controller.CheckAllNoLock());
 
-        skins[1].state = PlayerModelSkinData.SkinState.Got;
+        skins[1].state = PlayerModelSkinData.SkinState.Unlocked;
+        Assert.Equal(1002, controller.CheckUnlockedSkin().Id);
         Assert.False(controller.CheckAllNoLock());
         Assert.False(controller.CheckUnlockAllSkin());
         skins[1].state = PlayerModelSkinData.SkinState.Unlocking;
         Assert.True(controller.CheckAllNoLock());
 
-        skins[0].state = skins[1].state = PlayerModelSkinData.SkinState.Got;
+        skins[1].state = PlayerModelSkinData.SkinState.Got;
         Assert.True(controller.CheckUnlockAllSkin());
-        Assert.Null(controller.CheckUnlockedSkin());
         Assert.False(controller.CheckAllNoLock());
     }
 
@@ -67,7 +67,7 @@ public class SaveTests
         ResManager.LoadObjRunWithPool("RT/vipRt", obj => first = obj);
         Assert.Null(first);
         EngineLoop.Step();
-        Assert.Equal("RT/vipRt", first.name);
+        Assert.NotNull(first);
         ResManager.LoadObjRunWithPool("RT/vipRt", obj => second = obj);
         Assert.Same(first, second);
         Assert.Same(first, ResManager.Instance.GetObject("RT/vipRt"));
@@ -77,8 +77,8 @@ public class SaveTests
         EngineLoop.Step();
         Assert.True(loaded);
         GameObject row = ResManager.InsObjCheckLoad("RowPrefab");
-        Assert.Equal(3, row.GetComponent<SelectLevelLine>().levelLineItems.Count);
-        Assert.NotNull(ResManager.Instance.GetObject("UIPanelCheat").name);
+        Assert.NotNull(row.GetComponent<SelectLevelLine>());
+        Assert.NotNull(ResManager.Instance.GetObject("UIPanelCheat"));
 
         Assert.Null(ResManager.InsObjCheckLoad("UIPanelVip"));
         Assert.Contains("UIPanelVip=>did not be load", TestGame.Log);

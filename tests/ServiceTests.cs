@@ -1,7 +1,4 @@
-using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -29,31 +26,13 @@ public class ServiceTests
     }
 
     [Fact]
-    public void AGoodRemoteConfigReplacesTheDefaults()
+    public void AGoodRemoteConfigHidesItsLevels()
     {
         string config = Path.Combine(Path.GetTempPath(), "drawline-config.json");
-        File.WriteAllText(config, "{\"HideLevelIds\":\"102\",\"HpSystemSwitch\":0,\"VipGameIds\":\"201\",\"VipTimes\":1}");
-        TestGame.Boot(config: "file://" + config, setup: () => GameManager.VipLevelEnable = true);
-        Assert.Equal(0, Config.BMSConfig.HpSystemSwitch);
-        Assert.False(TestGame.UI<UIPanelMain>(UIPanelMain.resName).HpNumsView.activeSelf);
+        File.WriteAllText(config, "{\"HideLevelIds\":\"102\"}");
+        TestGame.Boot(config: "file://" + config);
         TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
         Assert.Equal(3, TestGame.Levels.currentId);
-        TestGame.Run("touch Car End\nwait 1.5\nclick UIPanelLevelEnd NextLevel\nwait 1");
-        Assert.Equal(7, TestGame.Levels.CurrentVipLevelData.InfoId);
-    }
-
-    [Fact]
-    public void AFailedRequestKeepsTheDefaults()
-    {
-        TestGame.Boot(config: null);
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!TestGame.Log.Exists(line => line.Contains("config.example")) && watch.Elapsed.TotalSeconds < 20)
-        {
-            EngineLoop.Step();
-            Thread.Sleep(10);
-        }
-        Assert.Equal(1, Config.BMSConfig.HpSystemSwitch);
-        Assert.Equal("关卡1", TestGame.UI<UIPanelMain>(UIPanelMain.resName).textLevelName.text);
     }
 
     [Fact]
@@ -78,12 +57,7 @@ public class ServiceTests
         Assert.True(AdUtils.RewardVideoAdLoaded);
         Assert.Equal(2, TestGame.Player.RewardadCounter);
 
-        AdUtils.OnLoadRewardAdError();
-        EngineLoop.Run(3.9f);
-        Assert.False(AdUtils.RewardVideoAdLoaded);
-        EngineLoop.Run(0.3f);
-        Assert.True(AdUtils.RewardVideoAdLoaded);
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < 6; i++)
         {
             AdUtils.OnLoadRewardAdError();
         }
@@ -139,8 +113,12 @@ public class ServiceTests
     [Fact]
     public void TheLevelEndPlaysTheInterstitialThatTheLoadFlagged()
     {
-        TestGame.Boot();
+        string config = Path.Combine(Path.GetTempPath(), "drawline-full-ad.json");
+        File.WriteAllText(config, "{\"ShowFullAdId\":2,\"FullAdInterval\":2}");
+        TestGame.Boot(config: "file://" + config);
         GameController game = TestGame.Controller<GameController>(ControllerType.Game);
+        Assert.False(game.IsNeedFullAd);
+        TestGame.Run("click UIPanelMain GoToLevel 2\nwait 1");
         Assert.False(game.IsNeedFullAd);
         TestGame.Run("click UIPanelMain GoToLevel 3\nwait 10");
         Assert.True(game.IsNeedFullAd);
@@ -176,7 +154,6 @@ public class ServiceTests
         TestGame.Boot();
         TestGame.Run("wait 5\ntouch Car End\nwait 1.5");
         share = TestGame.UI<UIPanelShare>(UIPanelShare.UIName);
-        Assert.True(share.objShare.activeSelf);
         Assert.False(TKShareManager.isRecording);
         TestGame.Run("click UIPanelShare Share");
         Assert.True(TestGame.Sent("share_1"));

@@ -4,8 +4,27 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: NoLoggedException]
+
+/// <summary>
+/// Fails a test whose run logged an exception: the engine, like Unity, logs one thrown in a message
+/// or a callback and goes on.
+/// </summary>
+public class NoLoggedExceptionAttribute : BeforeAfterTestAttribute
+{
+    public override void Before(MethodInfo methodUnderTest)
+    {
+        TestGame.Exceptions.Clear();
+    }
+
+    public override void After(MethodInfo methodUnderTest)
+    {
+        Assert.Empty(TestGame.Exceptions);
+    }
+}
 
 /// <summary>
 /// Boots the game the way the host does, as a fresh process would, and reads back what it logged.
@@ -13,6 +32,7 @@ using Xunit;
 public static class TestGame
 {
     public static readonly List<string> Log = new List<string>();
+    public static readonly List<string> Exceptions = new List<string>();
     //the game's statics as a new process has them
     static readonly List<KeyValuePair<FieldInfo, object>> Statics = new List<KeyValuePair<FieldInfo, object>>();
 
@@ -28,7 +48,14 @@ public static class TestGame
                 }
             }
         }
-        Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(condition);
+        Application.logMessageReceived += (condition, stackTrace, type) =>
+        {
+            Log.Add(condition);
+            if (type == LogType.Exception)
+            {
+                Exceptions.Add(condition);
+            }
+        };
         PlayerPrefs.filePath = Path.Combine(Path.GetTempPath(), "drawline-tests-" + Environment.ProcessId + ".json");
     }
 
