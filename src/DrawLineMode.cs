@@ -108,9 +108,10 @@ public class DrawLineMode : BaseGameMode
     //指针经相机投到关卡平面(z=0)上的位置
     private Vector3 PointerInWorld()
     {
+        Camera cam = Camera.main;
         Vector3 screen = Input.mousePosition;
-        screen.z = -Camera.main.transform.position.z;
-        return Camera.main.ScreenToWorldPoint(screen);
+        screen.z = -cam.transform.position.z;
+        return cam.ScreenToWorldPoint(screen);
     }
 
     private void AddPoint(Vector3 pos)

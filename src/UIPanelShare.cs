@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Clip recording and sharing: shows that a clip is recording, and at a level's end offers to share the kept clip.
+/// Clip recording and sharing: shows that a clip is recording, and at a level's end offers to share
+/// the kept clip.
 /// </summary>
 public class UIPanelShare : UIBase
 {

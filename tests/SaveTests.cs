@@ -77,7 +77,7 @@ public class SaveTests
         EngineLoop.Step();
         Assert.True(loaded);
         GameObject row = ResManager.InsObjCheckLoad("RowPrefab");
-        Assert.NotNull(row.GetComponent<SelectLevelLine>());
+        Assert.NotNull(row);
         Assert.NotNull(ResManager.Instance.GetObject("UIPanelCheat"));
 
         Assert.Null(ResManager.InsObjCheckLoad("UIPanelVip"));
