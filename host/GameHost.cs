@@ -106,8 +106,9 @@ public static class GameHost
                 Make(objs, "NoDraw", 6, 0, typeof(BoxCollider), typeof(NoDrawAreaItem));
                 break;
             case "Level4":
-                LineDrawingTrigger lever = Make(objs, "Lever", 3, 2, typeof(Rigidbody), typeof(BoxCollider), typeof(LineDrawingTrigger)).GetComponent<LineDrawingTrigger>();
-                lever.GetComponent<Rigidbody>().isKinematic = true;
+                LineDrawingTrigger lever = Make(objs, "Lever", 3, 2, typeof(BoxCollider), typeof(LineDrawingTrigger)).GetComponent<LineDrawingTrigger>();
+                lever.rig = Make(objs, "LeverArm", 3, 3, typeof(Rigidbody)).GetComponent<Rigidbody>();
+                lever.rig.isKinematic = true;
                 lever.GetComponent<Collider>().isTrigger = true;
                 lever.IsAlterRig = lever.IsAlterColl = lever.IsDelayCar = true;
                 lever.delayCar = 1;

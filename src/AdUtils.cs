@@ -181,6 +181,12 @@ public static class AdUtils
         {
             m_adPlayer.ShowFullScreenAD();
         }
+        else if (fullAdHide != null)
+        {
+            // No ad plays while a load error is pending, so the caller continues at once.
+            onFullAdHide = null;
+            fullAdHide();
+        }
     }
 
     private static Action onFullAdHide;

@@ -4,7 +4,7 @@ public class DelayCarMove : TriggerItem
 {
     public float delayCar;
     /// <summary>
-    /// Each draw schedules one car move after delayCar seconds.
+    /// Each draw schedules one car move after delayCar seconds; Restart drops a pending one.
     /// </summary>
     protected override void OnStart()
     {
@@ -18,6 +18,12 @@ public class DelayCarMove : TriggerItem
         // Invoke goes by method name, so renaming SetDelayCarMove breaks this without an error.
         Invoke("SetDelayCarMove", delayCar);
 
+    }
+
+    public override void Restart()
+    {
+        base.Restart();
+        CancelInvoke("SetDelayCarMove");
     }
 
     void SetDelayCarMove()

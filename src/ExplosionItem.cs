@@ -28,6 +28,7 @@ public class ExplosionItem : TrapItem
     }
     public override void Restart()
     {
+        CancelInvoke("OnEnd");
         base.Restart();
         isEnd = false;
     }

@@ -89,7 +89,8 @@ public class GameLevelController : IController
     public GameLevelInfo GetNextLevel()
     {
         // Finds the current level's position in table order (0 if not found) and walks forward
-        // past hidden GameIds. The last level returns itself.
+        // past hidden GameIds. The last level returns itself, and so does one that only hidden
+        // levels follow.
         GameLevelInfo _info = ResDataManager.Instance.GetGameLevelInfo(currentId);
 
         int index = 0;
@@ -113,6 +114,7 @@ public class GameLevelController : IController
         {
             //先要判断看看那些关卡隐藏掉的
             bool _hide = true;
+            int curIndex = index;
 
             index = index + 1;
 
@@ -123,9 +125,10 @@ public class GameLevelController : IController
                 {
                     index = index + 1;
 
-                    if (index >= ResDataManager.Instance.GameLevelList.Count - 1)
+                    if (index > ResDataManager.Instance.GameLevelList.Count - 1)
                     {
                         _hide = false;
+                        index = curIndex;
                     }
                 }
                 else
@@ -199,6 +202,7 @@ public class GameLevelController : IController
         {
             //先要判断看看那些关卡隐藏掉的
             bool _hide = true;
+            int curIndex = index;
 
             index = index - 1;
 
@@ -209,9 +213,10 @@ public class GameLevelController : IController
                 {
                     index = index - 1;
 
-                    if (index <= 0)
+                    if (index < 0)
                     {
                         _hide = false;
+                        index = curIndex;
                     }
                 }
                 else

@@ -78,17 +78,19 @@ public class LineDrawingTrigger : TriggerItem
     }
 
     /// <summary>
-    /// Restores this object's own transform to the pose taken in OnStart.
+    /// Restores the rigidbody's transform to the pose taken in OnStart and drops a pending car
+    /// move.
     /// </summary>
     public override void Restart()
     {
         base.Restart();
         IsStart = false;
+        CancelInvoke("SetDelayCarMove");
         if (IsAlterRig && rig != null)
         {
             rig.isKinematic = orgKic;
-            transform.eulerAngles = orgAngle;
-            transform.position = orgPos;
+            rig.transform.eulerAngles = orgAngle;
+            rig.transform.position = orgPos;
         }
         if (IsAlterColl && coll != null)
         {

@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Static wrappers over Addressables. LoadPools caches loaded objects by key until Clear, which
-/// runs on every level load.
+/// runs on every level load; the pool's load handles are released there too.
 /// </summary>
 public class ResManager
 {
@@ -26,12 +26,18 @@ public class ResManager
         }
     }
     private static Dictionary<string, Object> LoadPools = new Dictionary<string, Object>();
+    private static List<AsyncOperationHandle> PoolHandles = new List<AsyncOperationHandle>();
 
     public delegate void LoadObj<T>(T obj);
 
     public static void Clear()
     {
         LoadPools.Clear();
+        foreach (var handle in PoolHandles)
+        {
+            Addressables.Release(handle);
+        }
+        PoolHandles.Clear();
     }
 
     /// <summary>
@@ -79,7 +85,7 @@ public class ResManager
                      LoadPools.Add(key, obj.Result);
                  }
                  run?.Invoke(obj.Result);
-                 Addressables.Release(obj);
+                 PoolHandles.Add(obj);
              };
         }
     }
@@ -114,7 +120,7 @@ public class ResManager
                      }
                  }
                  run?.Invoke();
-                 Addressables.Release(obj);
+                 PoolHandles.Add(obj);
              };
         }
     }

@@ -5,13 +5,19 @@ public class SpeedTriggerItem : TriggerItem
     public int speed;
     bool isTrigger = false;
     /// <summary>
-    /// Applies the speed once. Only the first car, or car part, to enter counts.
+    /// Applies the speed once. Only the first car, or car part, to enter counts, until Restart.
     /// </summary>
     protected override void OnTrigger(CarItem car)
     {
         base.OnTrigger(car);
         isTrigger = true;
         car.OnSpeedChange(speed);
+    }
+
+    public override void Restart()
+    {
+        base.Restart();
+        isTrigger = false;
     }
 
     void OnTriggerEnter(Collider other)

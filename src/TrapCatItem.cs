@@ -42,6 +42,7 @@ public class TrapCatItem : TrapItem
     }
     public override void Restart()
     {
+        CancelInvoke("OnEnd");
         rig.isKinematic = true;
         base.Restart();
         isEnd = false;

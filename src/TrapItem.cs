@@ -105,6 +105,13 @@ public class TrapItem : TriggerItem
             transform.eulerAngles = orgAngle;
             transform.position = orgPos;
             rig.isKinematic = orgKic;
+            // The delay runs again, as at Start.
+            if (delay > 0)
+            {
+                rig.isKinematic = true;
+                CancelInvoke("DelayUseRig");
+                Invoke("DelayUseRig", delay);
+            }
         }
         isEnd = false;
         if(RestartCall!=null)

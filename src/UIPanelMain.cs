@@ -155,7 +155,7 @@ public class UIPanelMain : UIBase
         }
 
         // On level 1, any mouse or touch release dismisses the guide finger.
-        if (Input.GetMouseButtonUp(0) && levelController!=null && levelController.CurrentLevelInfo.Id == 1)
+        if (Input.GetMouseButtonUp(0) && levelController!=null && levelController.CurrentLevelInfo != null && levelController.CurrentLevelInfo.Id == 1)
         {
             FinishGuide();
         }

@@ -132,6 +132,10 @@ namespace UnityEngine.AddressableAssets
         {
         }
 
+        public static void Release(AsyncOperationHandle handle)
+        {
+        }
+
         static AsyncOperationHandle<T> Later<T>(Func<T> make)
         {
             AsyncOperationHandle<T> handle = new AsyncOperationHandle<T>();

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Component, Behaviour and MonoBehaviour (Invoke, StartCoroutine, print),
-// with Coroutine and AsyncOperation.
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour (Invoke, CancelInvoke,
+// StartCoroutine, print), with Coroutine and AsyncOperation.
 using System.Collections;
 
 namespace UnityEngine
@@ -37,6 +37,12 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddInvoke(this, methodName, time);
+        }
+
+        // Drops this behaviour's pending Invokes of the method.
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvoke(this, methodName);
         }
 
         // Runs to the first yield at once, then steps once a frame.

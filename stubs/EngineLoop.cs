@@ -253,6 +253,11 @@ namespace UnityEngine
             invokes.Add(new InvokeCall(target, m, now + delay));
         }
 
+        internal static void CancelInvoke(MonoBehaviour target, string methodName)
+        {
+            invokes.RemoveAll(i => i.target == target && i.method.Name == methodName);
+        }
+
         static void RunInvokes()
         {
             List<InvokeCall> due = invokes.Where(i => i.due <= now + 1e-6).OrderBy(i => i.due).ToList();

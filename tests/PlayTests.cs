@@ -106,6 +106,10 @@ public class PlayTests
         TestGame.Run("click UIPanelMain Restart");
         Assert.Equal(new Vector3(5, 0, 0), spike.transform.position);
         Assert.Equal(3, Find("Car").GetComponent<CarItem>().speed);
+        Assert.True(spike.isKinematic);
+        TestGame.Run("touch Car Speed\nwait 1");
+        Assert.Equal(6, Find("Car").GetComponent<CarItem>().speed);
+        Assert.False(spike.isKinematic);
 
         TestGame.Run("draw 100,550 200,550 300,550\ntouch CarPart Spike\nwait 1.5\nclick UIPanelLevelEnd Retry\nwait 0.2");
         TestGame.Run("draw 100,550 200,550 300,550\nhit Car Spike\nwait 1.5");
@@ -173,7 +177,7 @@ public class PlayTests
     {
         TestGame.Boot();
         TestGame.Run("click UIPanelMain GoToLevel 4\nwait 1");
-        Rigidbody lever = Find("Lever").GetComponent<Rigidbody>();
+        Rigidbody lever = Find("LeverArm").GetComponent<Rigidbody>();
         Rigidbody box = Find("Box").GetComponent<Rigidbody>();
         Collider gate = Find("Gate").GetComponent<Collider>();
         Transform mover = Find("Mover").transform;
@@ -183,13 +187,16 @@ public class PlayTests
 
         TestGame.Run("draw 100,550 200,550 300,550\nwait 0.5");
         Assert.False(lever.isKinematic);
-        Assert.False(lever.GetComponent<Collider>().isTrigger);
+        Assert.False(Find("Lever").GetComponent<Collider>().isTrigger);
         Assert.False(box.isKinematic);
         Assert.False(gate.isTrigger);
         Assert.Equal(CarStart, Find("Car").transform.position);
+        lever.transform.position = new Vector3(1, 1, 0);
         TestGame.Run("click UIPanelMain Restart\nwait 1");
         Assert.True(lever.isKinematic);
-        Assert.True(lever.GetComponent<Collider>().isTrigger);
+        Assert.Equal(new Vector3(3, 3, 0), lever.transform.position);
+        Assert.Equal(new Vector3(3, 2, 0), Find("Lever").transform.position);
+        Assert.True(Find("Lever").GetComponent<Collider>().isTrigger);
         Assert.Equal(CarStart, Find("Car").transform.position);
         TestGame.Run("draw 100,550 200,550 300,550\nwait 1.3");
         Assert.True(Find("Car").transform.position.x > 0);

@@ -94,12 +94,16 @@ public class ServiceTests
         Assert.Equal(2, Shown());
 
         EngineLoop.Run(10);
+        AdUtils.OnLoadFullAdError();
+        closed = false;
+        AdManager.Instance.ShowFullAd(() => closed = true);
+        Assert.True(closed);
         GameManager.Instance.NoAd = true;
         AdManager.Instance.ShowFullAd();
         GameManager.Instance.NoAd = false;
         Config.InitBMSConfig(JsonMapper.ToObject<BMSConfigData>("{\"ShowFullAd_Interval\":0,\"IsShowBannerAd\":0}"));
         AdManager.Instance.ShowFullAd();
-        Assert.Equal(2, Shown());
+        Assert.Equal(3, Shown());
 
         BannerCountingAdPlayer player = new BannerCountingAdPlayer();
         AdUtils.Init(player, false, null, null, null, null);
