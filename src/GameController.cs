@@ -57,7 +57,7 @@ public class GameController : IController
     /// <summary>
     /// Counts finished level scene loads and drives the full-screen ad interval.
     /// </summary>
-    private int laodSceneCount;
+    private int loadSceneCount;
 
     public bool IsNeedFullAd { get; set; }
 
@@ -126,7 +126,7 @@ public class GameController : IController
                                 // Zero is handled above so the modulo never divides by zero. The
                                 // count is read before OnSceneLoaded increments it, e.g. interval
                                 // 3 flags counts 0, 3, 6.
-                                if (laodSceneCount % Config.BMSConfig.FullAdInterval == 0)
+                                if (loadSceneCount % Config.BMSConfig.FullAdInterval == 0)
                                 {
                                     IsNeedFullAd = true;
                                     OnSceneLoaded();
@@ -154,7 +154,7 @@ public class GameController : IController
     {
         IsLoadingScene = false;
 
-        laodSceneCount++;
+        loadSceneCount++;
 
         // The callback from SetModeCallback fires once and is then dropped.
         if (sceneLoad != null)

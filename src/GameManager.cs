@@ -104,13 +104,13 @@ public class GameManager : MonoBehaviour
         // Init runs in list order. PlayerController must initialize before GameLevelController,
         // which reads its PlayerData.
         GameController gameController = new GameController();
-        LaunchController luanchController = new LaunchController();
+        LaunchController launchController = new LaunchController();
         PlayerController playerController = new PlayerController();
         GameLevelController gameLevelController = new GameLevelController();
         EnergyController energyController = new EnergyController();        
 
         ControllerList.Add(gameController);
-        ControllerList.Add(luanchController);
+        ControllerList.Add(launchController);
         ControllerList.Add(playerController);
         ControllerList.Add(gameLevelController);
         ControllerList.Add(energyController);              

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RollingStoneItem : TriggerItem
 {
-    bool isk = true;
+    bool orgKic = true;
     protected Vector3 orgAngle;
     protected Vector3 orgPos;
     Rigidbody rig;
@@ -15,7 +15,7 @@ public class RollingStoneItem : TriggerItem
         transform.eulerAngles = orgAngle;
         transform.position = orgPos;
         if(rig)
-        rig.isKinematic = isk;
+        rig.isKinematic = orgKic;
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class RollingStoneItem : TriggerItem
         if (rig == null)
         {
             rig = GetComponent<Rigidbody>();
-            isk = rig.isKinematic;
+            orgKic = rig.isKinematic;
         }
     }
 }

@@ -145,10 +145,10 @@ public class UIPanelSelectLevel : UIBase
         // Targets the row before the current level's row. Example: id 7 sits in row 2, and 7/3=2
         // with remainder 1 gives row 1. For id 6 in row 1, 6/3=2 with remainder 0 gives row 0.
         // Ids 1 to 3 sit in row 0, which has no row before it, so they stay at row 0.
-        int corDinates = UnLockcurrentId / 3;
-        int corDevisual = UnLockcurrentId % 3;
-        corDinates = corDinates > 0 ? corDevisual == 0 ? corDinates - 2 : corDinates - 1 : corDinates;
-        mLoopListView.MovePanelToItemIndex(Math.Max(corDinates, 0), 0f);
+        int row = UnLockcurrentId / mItemCountPerRow;
+        int remainder = UnLockcurrentId % mItemCountPerRow;
+        row = row > 0 ? remainder == 0 ? row - 2 : row - 1 : row;
+        mLoopListView.MovePanelToItemIndex(Math.Max(row, 0), 0f);
     }
 
     //设置虚拟列表数量
