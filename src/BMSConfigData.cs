@@ -44,7 +44,7 @@ public class BMSConfigData
         UIBase ui = UIManager.GetInstance().GetUI(UIPanelMain.UIName);
         if (ui != null)
         {
-            (ui as UIPanelMain).Refresh();
+            ui.Refresh();
         }
     }
 

@@ -21,7 +21,7 @@ public class CameraAdjust : MonoBehaviour
         }
 
         Camera cam = GetComponent<Camera>();
-        float scale = System.Convert.ToSingle(destHeight * 1.0f / defaultHeight);
+        float scale = destHeight * 1.0f / defaultHeight;
         cam.fieldOfView = cam.fieldOfView * scale;
         // Kept static so other code can scale its own field of view the same way.
         fieldScale = scale;

@@ -76,8 +76,6 @@ public class GameController : IController
 
         GameLevelInfo info = ResDataManager.Instance.GetGameLevelInfo(id);
 
-        string s_name = info.SceneName;
-
         IsLoadingScene = true;
 
         ResManager.LoadSceneRun("LoadingScene", (Scene LoadingScene) =>
@@ -105,7 +103,7 @@ public class GameController : IController
 
                     UIPanelSceneLoading loading = uiLoading as UIPanelSceneLoading;
 
-                    AsyncOperationHandle<SceneInstance> sceneInstance = ResManager.LoadSceneRunAsyn(s_name);
+                    AsyncOperationHandle<SceneInstance> sceneInstance = ResManager.LoadSceneRunAsyn(info.SceneName);
 
                     loading.StartLoading(sceneInstance);
 
@@ -204,7 +202,7 @@ public class GameController : IController
         (UIManager.GetInstance().GetUI(UIPanelSceneLoading.resName) as UIPanelSceneLoading).EndLoading();
         SwithToStart();
 
-        (UIManager.GetInstance().GetUI(UIPanelMain.resName) as UIPanelMain).Refresh();
+        UIManager.GetInstance().GetUI(UIPanelMain.resName).Refresh();
     }
     //切换开始游戏
     public void SwithToStart()

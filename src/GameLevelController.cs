@@ -263,8 +263,6 @@ public class GameLevelController : IController
 
         string[] currentValue_Arry = ids.Split(',');
 
-        List<int> _Values = new List<int>();
-
         for (int i = 0; i < currentValue_Arry.Length; i++)
         {
             int value = int.Parse(currentValue_Arry[i]);

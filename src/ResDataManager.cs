@@ -57,9 +57,7 @@ public class ResDataManager : MonoBehaviour
 
     private void LoadGameData(string url)
     {
-        List<GameLevelInfo> Data_list = new List<GameLevelInfo>();
-
-        Data_list = Utils.ReadJsonData<List<GameLevelInfo>>(url);
+        List<GameLevelInfo> Data_list = Utils.ReadJsonData<List<GameLevelInfo>>(url);
 
         // List order is table order and defines the next and previous level.
         GameLevelList = Data_list;
@@ -74,9 +72,7 @@ public class ResDataManager : MonoBehaviour
 
     private void LoadSkin(string url)
     {
-        List<SkinInfo> Data_list = new List<SkinInfo>();
-
-        Data_list = Utils.ReadJsonData<List<SkinInfo>>(url);
+        List<SkinInfo> Data_list = Utils.ReadJsonData<List<SkinInfo>>(url);
 
         for (int i = 0; i < Data_list.Count; i++)
         {

@@ -40,7 +40,7 @@ public class SelectLevelLineItem : MonoBehaviour
     {
         (UIManager.GetInstance().GetUI("UIPanelSelectLevel") as UIPanelSelectLevel).GetlevelController().SkipLevel();
         gameController.LoadScene(int.Parse(CurLv.text));
-        (UIManager.GetInstance().GetUI("UIPanelSelectLevel") as UIPanelSelectLevel).Hide();
+        UIManager.GetInstance().GetUI("UIPanelSelectLevel").Hide();
     }
 
      //回到当前关卡

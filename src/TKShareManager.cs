@@ -115,7 +115,7 @@ public class TKShareManager : MonoBehaviour
     {
         GameLevelController levelController = GameManager.Instance.GetController(ControllerType.GameLevel) as GameLevelController;
         // The event name is the share prefix followed by the current level id.
-        GameDataSender.SendEventMsg(DataSenderConfig.share + "" + levelController.currentId);
+        GameDataSender.SendEventMsg(DataSenderConfig.share + levelController.currentId);
     }
 
 }

@@ -331,8 +331,7 @@ public class UIPanelMain : UIBase
     {
         AdManager.Instance.ShowRewardAd(0, () => {
             energyController.OnPlayAdLimitless();
-            string adcountForLimitess = playerController.PlayerData.adCountForLimitess.ToString();
-            InfiniteHpView_Nums.text ="("+ adcountForLimitess + "/ 3)";
+            InfiniteHpView_Nums.text ="("+ playerController.PlayerData.adCountForLimitess + "/ " + EnergyController.LimitlessAdTimes + ")";
 
             if (energyController.IsEnergyLimitless)
             {

@@ -326,7 +326,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.finished);
         }
 
-        // An operation completes in step 8 of a later frame than the one it was made in, once ready.
+        // An operation completes after LateUpdate in a later frame than the one it was made in, once ready.
         internal static void AddPending(Func<bool> ready, Action complete)
         {
             pending.Add(new PendingOp(frame, ready, complete));
